@@ -1,0 +1,80 @@
+using Steamworks;
+using Steamworks.Data;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class ChatManager : MonoBehaviour
+{
+    [SerializeField] private TMP_InputField MessageContent;
+    [SerializeField] private GameObject MessagesContainer;
+    [SerializeField] private GameObject MessageTemplate;
+
+    private void OnEnable()
+    {
+        SteamMatchmaking.OnLobbyEntered += LobbyEntered;
+        SteamMatchmaking.OnLobbyCreated += LobbyCreated;
+        SteamMatchmaking.OnLobbyMemberJoined += LobbyMemeberJoined;
+        SteamMatchmaking.OnChatMessage += ChatMessageReceived;
+    }
+
+    private void LobbyMemeberJoined(Lobby lobby, Friend friend)
+    {
+        AddMessageToBox(friend.Name + " Joined the lobby ");
+    }
+
+    private void LobbyCreated(Result arg1, Lobby arg2)
+    {
+        AddMessageToBox("You created a lobby ");
+    }
+
+    private void OnDisable()
+    {
+        SteamMatchmaking.OnLobbyEntered -= LobbyEntered;
+        SteamMatchmaking.OnLobbyCreated -= LobbyCreated;
+        SteamMatchmaking.OnLobbyMemberJoined -= LobbyMemeberJoined;
+        SteamMatchmaking.OnChatMessage -= ChatMessageReceived;
+    }
+
+    private void ChatMessageReceived(Lobby arg1, Friend friend, string arg3)
+    {
+        AddMessageToBox(friend.Name+": "+arg3);
+    }
+
+    private void LobbyEntered(Lobby obj)
+    {
+        AddMessageToBox("You entered the lobby");
+    }
+
+    void Start()
+    {
+        MessageTemplate.GetComponent<TextMeshProUGUI>().text = "";
+    }
+
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Return))
+        {
+            if (MessageContent.gameObject.activeSelf)
+            {
+                if (!string.IsNullOrEmpty(MessageContent.text))
+                {
+                    LobbySaver.instance.currentLobby?.SendChatString(MessageContent.text);
+                    MessageContent.text = "";
+                }
+                MessageContent.gameObject.SetActive(false);
+                EventSystem.current.SetSelectedGameObject(null);
+            }
+            else
+            {
+                MessageContent.gameObject.SetActive(true);
+                EventSystem.current.SetSelectedGameObject(MessageContent.gameObject);
+            }
+        }
+    }
+
+    private void AddMessageToBox(string message)
+    {
+        Instantiate(MessageTemplate,MessagesContainer.transform).GetComponent<TextMeshProUGUI>().text = message;
+    }
+}
