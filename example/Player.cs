@@ -1,6 +1,4 @@
-// The start: plays Unity's part, building the scenes and running a frame a line.
-using System;
-using System.Linq;
+// The start: plays Unity's part, a frame a line.
 using System.Reflection;
 using Netcode.Transports.Facepunch;
 using Steamworks;
@@ -16,47 +14,42 @@ var status = "";
 SceneManager.sceneLoaded = name =>
 {
     Console.WriteLine("loaded " + name);
-    if (name == "MainMenu")
-    {
-        scene = new MainMenuScene();
-    }
+    scene ??= new MainMenuScene();
 };
 var bootstrap = new GameObject();
 var network = bootstrap.AddComponent<NetworkManager>();
 var transport = bootstrap.AddComponent<FacepunchTransport>();
 bootstrap.AddComponent<LobbySaver>();
 bootstrap.AddComponent<SceneLoaderManager>();
-MonoBehaviour.RunFrame(KeyCode.None);
-MonoBehaviour.RunFrame(KeyCode.None);
+MonoBehaviour.RunFrame();
+MonoBehaviour.RunFrame();
 for (var line = ""; line != null; line = Console.ReadLine())
 {
-    var words = line.Split(' ', 3);
-    var friend = new Friend(words[0]);
-    switch (words.Length > 1 ? words[1] : line)
+    switch (line.Split(' ', 3))
     {
-        case "hosts":
-            Console.WriteLine(line + " lobby " + SteamMatchmaking.CreateLobby(friend, 4).Id);
+        case [var name, "hosts"]:
+            Console.WriteLine(line + " lobby " + SteamMatchmaking.CreateLobby(new Friend(name), 2).Id);
             break;
-        case "joins":
-            LobbySaver.instance.currentLobby?.Join(friend);
+        case [var name, "joins"]:
+            LobbySaver.instance.currentLobby?.Join(new Friend(name));
             break;
-        case "says":
-            LobbySaver.instance.currentLobby?.SendChatString(friend, words[^1]);
+        case [var name, "says", var text]:
+            LobbySaver.instance.currentLobby?.SendChatString(text, new Friend(name));
             break;
-        case "invites":
-            SteamFriends.AcceptInvite(friend);
+        case [var name, "invites"]:
+            SteamFriends.AcceptInvite(new Friend(name));
             break;
-        case "StartHost" or "JoinGameWithID" or "CopyID" or "LeaveLobby" or "StartGame":
+        case ["StartHost" or "JoinGameWithID" or "CopyID" or "LeaveLobby" or "StartGame"]:
             typeof(SteamManager).GetMethod(line).Invoke(scene.SteamManager, null);
             break;
-        case not "Return":
+        case not ["Return"]:
             (scene.MessageContent.gameObject.activeSelf ? scene.MessageContent : scene.LobbyIDInputField).text = line;
             break;
     }
     MonoBehaviour.RunFrame(line == "Return" ? KeyCode.Return : KeyCode.None);
     var screen = (scene.MainMenu.activeSelf ? "main menu" : "lobby " + scene.LobbyIDText.text)
         + (network.IsHost ? ", host" : network.IsClient ? ", client of " + transport.targetSteamId : "")
-        + (GUIUtility.systemCopyBuffer == null ? "" : ", copied " + GUIUtility.systemCopyBuffer);
+        + (GUIUtility.systemCopyBuffer is { } copied ? ", copied " + copied : "");
     Console.Write(string.Concat(scene.MessagesContainer.transform.Skip(shown).Select(message => message.GetComponent<TextMeshProUGUI>().text + "\n"))
         + (screen == status ? "" : (status = screen) + "\n"));
     shown = scene.MessagesContainer.transform.Count;
@@ -64,21 +57,23 @@ for (var line = ""; line != null; line = Console.ReadLine())
 
 class MainMenuScene
 {
-    // Unity's scene loading sets the scripts' serialized fields by name.
-    public GameObject MainMenu = new(), InLobbyMenu = new(), MessagesContainer = new(), MessageTemplate = new GameObject().AddComponent<TextMeshProUGUI>().gameObject;
-    public TMP_InputField LobbyIDInputField = new GameObject().AddComponent<TMP_InputField>(), MessageContent = new GameObject().AddComponent<TMP_InputField>();
-    public TextMeshProUGUI LobbyIDText = new GameObject().AddComponent<TextMeshProUGUI>();
-    public SteamManager SteamManager = new GameObject().AddComponent<SteamManager>();
+    // Set by name, as Unity's scene loading does.
+    public GameObject MainMenu = new(), InLobbyMenu = new(), MessagesContainer = new(), MessageTemplate = Add<TextMeshProUGUI>().gameObject;
+    public TMP_InputField LobbyIDInputField = Add<TMP_InputField>(), MessageContent = Add<TMP_InputField>();
+    public TextMeshProUGUI LobbyIDText = Add<TextMeshProUGUI>();
+    public SteamManager SteamManager = Add<SteamManager>();
 
     public MainMenuScene()
     {
         MessageContent.gameObject.SetActive(false);
-        foreach (var script in new MonoBehaviour[] { SteamManager, new GameObject().AddComponent<ChatManager>() })
+        foreach (var script in new MonoBehaviour[] { SteamManager, Add<ChatManager>() })
         {
-            foreach (var field in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(field => field.IsDefined(typeof(SerializeField))))
+            foreach (var field in GetType().GetFields())
             {
-                field.SetValue(script, GetType().GetField(field.Name).GetValue(this));
+                script.GetType().GetField(field.Name, BindingFlags.Instance | BindingFlags.NonPublic)?.SetValue(script, field.GetValue(this));
             }
         }
     }
+
+    private static T Add<T>() where T : MonoBehaviour, new() => new GameObject().AddComponent<T>();
 }

@@ -1,4 +1,4 @@
-// Stands in for Unity Netcode and its Facepunch transport: no network.
+// Stand-in for Unity Netcode and its Facepunch transport.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -1,9 +1,5 @@
-// Stands in for Steam (Facepunch.Steamworks): lobbies in this process, no Steam client.
+// Stand-in for Steam (Facepunch.Steamworks).
 global using SteamId = System.UInt64;
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading.Tasks;
 using Steamworks.Data;
 
 namespace Steamworks
@@ -25,7 +21,6 @@ namespace Steamworks
     {
         public static Action<Lobby, SteamId> OnGameLobbyJoinRequested;
 
-        // Accepts an invite to the friend's last lobby.
         public static void AcceptInvite(Friend friend) => SteamMatchmaking.Lobbies.FindAll(lobby => lobby.Owner == friend).TakeLast(1).ToList().ForEach(lobby => OnGameLobbyJoinRequested(lobby, friend.Id));
     }
 
@@ -35,13 +30,12 @@ namespace Steamworks
         public static Action<Result, Lobby> OnLobbyCreated;
         public static Action<Lobby, Friend> OnLobbyMemberJoined;
         public static Action<Lobby, Friend, string> OnChatMessage;
-        internal static readonly List<Lobby> Lobbies = [];
+        internal static List<Lobby> Lobbies = [];
 
         public static LobbyQuery LobbyList => new(0);
 
         public static Task<Lobby?> CreateLobbyAsync(int maxMembers) => Task.FromResult<Lobby?>(CreateLobby(SteamClient.User, maxMembers));
 
-        // Also opens friends' lobbies for the start.
         public static Lobby CreateLobby(Friend owner, int maxMembers)
         {
             var lobby = new Lobby((SteamId)Lobbies.Count + 1, owner, maxMembers, [owner]);
@@ -86,9 +80,7 @@ namespace Steamworks.Data
 
         public bool IsOwnedBy(SteamId id) => Owner.Id == id;
 
-        public void SendChatString(string message) => SendChatString(SteamClient.User, message);
-
-        public void SendChatString(Friend sender, string message) => SteamMatchmaking.OnChatMessage(this, sender, message);
+        public void SendChatString(string message, Friend? sender = null) => SteamMatchmaking.OnChatMessage(this, sender ?? SteamClient.User, message);
 
         public void Leave() => Members.Remove(SteamClient.User);
     }

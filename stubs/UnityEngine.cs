@@ -1,8 +1,5 @@
-// Stands in for the Unity engine and TextMeshPro: objects and frames, nothing drawn.
-using System;
+// Stand-in for the Unity engine and TextMeshPro.
 using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -55,8 +52,7 @@ namespace UnityEngine
 
         private void Send(string message) => GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(this, null);
 
-        // The stand-in's player loop.
-        public static void RunFrame(KeyCode pressed)
+        public static void RunFrame(KeyCode pressed = KeyCode.None)
         {
             Input.pressed = pressed;
             foreach (var behaviour in behaviours.ToArray())
@@ -98,7 +94,6 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        // The start builds the scene.
         public static Action<string> sceneLoaded;
 
         public static void LoadScene(string sceneName) => sceneLoaded(sceneName);
@@ -124,8 +119,5 @@ namespace TMPro
         public string text;
     }
 
-    public class TMP_InputField : UnityEngine.MonoBehaviour
-    {
-        public string text;
-    }
+    public class TMP_InputField : TextMeshProUGUI { }
 }

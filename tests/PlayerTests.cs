@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Runtime.Loader;
 using Steamworks;
 using Xunit;
@@ -15,20 +13,20 @@ public class PlayerTests
         return screen.ToString();
     }
 
-    // The rejoin finds the full lobby once the user has left it.
     [Fact]
-    public void HostChatCopyStartGameAndLeave()
+    public void HostChatCopyAndStartGame()
     {
         Assert.Equal("loaded MainMenu\nmain menu\nYou created a lobby \nYou entered the lobby\nlobby 1, host\nYou: hi\nAnn Joined the lobby \nAnn: yo\n"
-            + "Bob Joined the lobby \nCy Joined the lobby \nlobby 1, host, copied 1\nloaded GamePlay\nYou entered the lobby\n",
-            Run("StartHost\nReturn\nReturn\nReturn\nhi\nReturn\nAnn joins\nAnn says yo\nBob joins\nCy joins\nCopyID\nStartGame\nLeaveLobby\n1\nJoinGameWithID"));
+            + "lobby 1, host, copied 1\nloaded GamePlay\n",
+            Run("StartHost\nReturn\nReturn\nReturn\nhi\nReturn\nAnn joins\nAnn says yo\nCopyID\nStartGame"));
     }
 
+    // Bob's lobby is full until the user leaves it.
     [Fact]
-    public void JoinByIdOrInvite()
+    public void JoinByIdLeaveAndJoinByInvite()
     {
         Assert.Equal($"loaded MainMenu\nmain menu\nBob hosts lobby 1\nYou entered the lobby\nlobby 1, client of {new Friend("Bob").Id}\n"
-            + $"Cy hosts lobby 2\nYou entered the lobby\nlobby 2, client of {new Friend("Cy").Id}\n",
-            Run("Bob hosts\nx\nJoinGameWithID\n1\nJoinGameWithID\nStartGame\nCy hosts\nCy invites"));
+            + $"You entered the lobby\nCy hosts lobby 2\nYou entered the lobby\nlobby 2, client of {new Friend("Cy").Id}\n",
+            Run("Bob hosts\nx\nJoinGameWithID\n1\nJoinGameWithID\nStartGame\nLeaveLobby\nJoinGameWithID\nCy hosts\nCy invites"));
     }
 }
