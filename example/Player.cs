@@ -47,7 +47,7 @@ for (var line = ""; line != null; line = Console.ReadLine())
             break;
     }
     MonoBehaviour.RunFrame(line == "Return" ? KeyCode.Return : KeyCode.None);
-    var screen = (scene.MainMenu.activeSelf ? "main menu" : "lobby " + scene.LobbyIDText.text)
+    var screen = (scene.InLobbyMenu.activeSelf ? "lobby " + scene.LobbyIDText.text : "main menu")
         + (network.IsHost ? ", host" : network.IsClient ? ", client of " + transport.targetSteamId : "")
         + (GUIUtility.systemCopyBuffer is { } copied ? ", copied " + copied : "");
     Console.Write(string.Concat(scene.MessagesContainer.transform.Skip(shown).Select(message => message.GetComponent<TextMeshProUGUI>().text + "\n"))

@@ -18,15 +18,15 @@ public class PlayerTests
     {
         Assert.Equal("loaded MainMenu\nmain menu\nYou created a lobby \nYou entered the lobby\nlobby 1, host\nYou: hi\nAnn Joined the lobby \nAnn: yo\n"
             + "lobby 1, host, copied 1\nloaded GamePlay\n",
-            Run("StartHost\nReturn\nReturn\nReturn\nhi\nReturn\nAnn joins\nAnn says yo\nCopyID\nStartGame"));
+            Run("StartHost\nReturn\nReturn\nReturn\nhi\nReturn\nx\nReturn\nReturn\nAnn joins\nAnn says yo\nCopyID\nStartGame"));
     }
 
-    // Bob's lobby is full until the user leaves it.
+    // Cy's lobby is full until the user leaves it.
     [Fact]
     public void JoinByIdLeaveAndJoinByInvite()
     {
-        Assert.Equal($"loaded MainMenu\nmain menu\nBob hosts lobby 1\nYou entered the lobby\nlobby 1, client of {new Friend("Bob").Id}\n"
-            + $"You entered the lobby\nCy hosts lobby 2\nYou entered the lobby\nlobby 2, client of {new Friend("Cy").Id}\n",
-            Run("Bob hosts\nx\nJoinGameWithID\n1\nJoinGameWithID\nStartGame\nLeaveLobby\nJoinGameWithID\nCy hosts\nCy invites"));
+        Assert.Equal($"loaded MainMenu\nmain menu\nBob hosts lobby 1\nCy hosts lobby 2\nYou entered the lobby\nlobby 2, client of {new Friend("Cy").Id}\n"
+            + $"You entered the lobby\nYou entered the lobby\nlobby 1, client of {new Friend("Bob").Id}\n",
+            Run("Bob hosts\nCy hosts\nx\nJoinGameWithID\n2\nJoinGameWithID\nStartGame\nLeaveLobby\nCy says yo\nJoinGameWithID\nBob invites"));
     }
 }
