@@ -57,7 +57,7 @@ for (var line = ""; line != null; line = Console.ReadLine())
 
 class MainMenuScene
 {
-    // Set by name, as Unity's scene loading does.
+    // Set by name, as Unity does.
     public GameObject MainMenu = new(), InLobbyMenu = new(), MessagesContainer = new(), MessageTemplate = Add<TextMeshProUGUI>().gameObject;
     public TMP_InputField LobbyIDInputField = Add<TMP_InputField>(), MessageContent = Add<TMP_InputField>();
     public TextMeshProUGUI LobbyIDText = Add<TextMeshProUGUI>();

@@ -15,6 +15,8 @@ namespace Unity.Netcode
         public void StartHost() => IsHost = IsClient = true;
 
         public void StartClient() => IsClient = true;
+
+        public void Shutdown() => IsHost = IsClient = false;
     }
 
     public class NetworkSceneManager

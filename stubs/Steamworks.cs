@@ -34,7 +34,7 @@ namespace Steamworks
 
         public static LobbyQuery LobbyList => new(0);
 
-        public static Task<Lobby?> CreateLobbyAsync(int maxMembers) => Task.FromResult<Lobby?>(CreateLobby(SteamClient.User, maxMembers));
+        public static async Task<Lobby?> CreateLobbyAsync(int maxMembers) => CreateLobby(SteamClient.User, maxMembers);
 
         public static Lobby CreateLobby(Friend owner, int maxMembers)
         {
@@ -56,16 +56,15 @@ namespace Steamworks.Data
     {
         public LobbyQuery WithSlotsAvailable(int minSlots) => new(minSlots);
 
-        public Task<Lobby[]> RequestAsync() => Task.FromResult(SteamMatchmaking.Lobbies.Where(lobby => lobby.MaxMembers - lobby.Members.Count >= Slots).ToArray());
+        public async Task<Lobby[]> RequestAsync() => SteamMatchmaking.Lobbies.Where(lobby => lobby.MaxMembers - lobby.Members.Count >= Slots).ToArray();
     }
 
     public record struct Lobby(SteamId Id, Friend Owner, int MaxMembers, List<Friend> Members)
     {
-        public Task Join()
+        public async Task Join()
         {
             Members.Add(SteamClient.User);
             SteamMatchmaking.OnLobbyEntered(this);
-            return Task.CompletedTask;
         }
 
         public void Join(Friend friend)

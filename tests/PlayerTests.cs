@@ -21,12 +21,12 @@ public class PlayerTests
             Run("StartHost\nReturn\nReturn\nReturn\nhi\nReturn\nx\nReturn\nReturn\nAnn joins\nAnn says yo\nCopyID\nStartGame"));
     }
 
-    // Cy's lobby is full until the user leaves it.
+    // Cy's lobby is full until the user leaves.
     [Fact]
     public void JoinByIdLeaveAndJoinByInvite()
     {
-        Assert.Equal($"loaded MainMenu\nmain menu\nBob hosts lobby 1\nCy hosts lobby 2\nYou entered the lobby\nlobby 2, client of {new Friend("Cy").Id}\n"
-            + $"You entered the lobby\nYou entered the lobby\nlobby 1, client of {new Friend("Bob").Id}\n",
-            Run("Bob hosts\nCy hosts\nx\nJoinGameWithID\n2\nJoinGameWithID\nStartGame\nLeaveLobby\nCy says yo\nJoinGameWithID\nBob invites"));
+        Assert.Equal($"loaded MainMenu\nmain menu\nBob hosts lobby 1\nCy hosts lobby 2\nYou entered the lobby\nlobby 2, client of {new Friend("Cy").Id}\nmain menu\n"
+            + $"You entered the lobby\nlobby 2, client of {new Friend("Cy").Id}\nYou entered the lobby\nlobby 1, client of {new Friend("Bob").Id}\n",
+            Run("Bob hosts\nCy hosts\nx\nJoinGameWithID\n2\nJoinGameWithID\nStartGame\nLeaveLobby\nJoinGameWithID\nBob invites"));
     }
 }

@@ -103,6 +103,8 @@ public class SteamManager : MonoBehaviour
     {
         LobbySaver.instance.currentLobby?.Leave();
         LobbySaver.instance.currentLobby = null;
+        NetworkManager.Singleton.Shutdown();
+        CheckLobbyUI();
     }
 
     public void StartGame()
