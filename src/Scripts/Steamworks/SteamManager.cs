@@ -59,7 +59,7 @@ public class SteamManager : MonoBehaviour
             return;
         }
         
-        NetworkManager.Singleton.gameObject.GetComponent<FacepunchTransport>().targetSteamId = (ulong)lobby.Owner.Id;
+        NetworkManager.Singleton.gameObject.GetComponent<FacepunchTransport>().targetSteamId = lobby.Owner.Id;
        
         NetworkManager.Singleton.StartClient();
     }
