@@ -14,11 +14,11 @@ public class ChatManager : MonoBehaviour
     {
         SteamMatchmaking.OnLobbyEntered += LobbyEntered;
         SteamMatchmaking.OnLobbyCreated += LobbyCreated;
-        SteamMatchmaking.OnLobbyMemberJoined += LobbyMemeberJoined;
+        SteamMatchmaking.OnLobbyMemberJoined += LobbyMemberJoined;
         SteamMatchmaking.OnChatMessage += ChatMessageReceived;
     }
 
-    private void LobbyMemeberJoined(Lobby lobby, Friend friend)
+    private void LobbyMemberJoined(Lobby lobby, Friend friend)
     {
         AddMessageToBox(friend.Name + " Joined the lobby ");
     }
@@ -32,7 +32,7 @@ public class ChatManager : MonoBehaviour
     {
         SteamMatchmaking.OnLobbyEntered -= LobbyEntered;
         SteamMatchmaking.OnLobbyCreated -= LobbyCreated;
-        SteamMatchmaking.OnLobbyMemberJoined -= LobbyMemeberJoined;
+        SteamMatchmaking.OnLobbyMemberJoined -= LobbyMemberJoined;
         SteamMatchmaking.OnChatMessage -= ChatMessageReceived;
     }
 
