@@ -23,7 +23,7 @@ public class ChatManager : MonoBehaviour
         AddMessageToBox(friend.Name + " Joined the lobby ");
     }
 
-    private void LobbyCreated(Result arg1, Lobby arg2)
+    private void LobbyCreated(Result result, Lobby lobby)
     {
         AddMessageToBox("You created a lobby ");
     }
@@ -36,12 +36,12 @@ public class ChatManager : MonoBehaviour
         SteamMatchmaking.OnChatMessage -= ChatMessageReceived;
     }
 
-    private void ChatMessageReceived(Lobby arg1, Friend friend, string arg3)
+    private void ChatMessageReceived(Lobby lobby, Friend friend, string message)
     {
-        AddMessageToBox(friend.Name+": "+arg3);
+        AddMessageToBox(friend.Name+": "+message);
     }
 
-    private void LobbyEntered(Lobby obj)
+    private void LobbyEntered(Lobby lobby)
     {
         AddMessageToBox("You entered the lobby");
     }
